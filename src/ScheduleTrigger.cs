@@ -1,0 +1,466 @@
+using System;
+using System.Linq;
+using AutoMate.Constructs.v11;
+using AutoMate.Triggers.Stock.Binders;
+using AutoMate.Triggers.Stock.Binders.Schedule;
+using AutoMate.Utilities.v11;
+
+namespace AutoMate.Triggers.Stock
+{
+    [Trigger("amscheduletrigger",
+        LicenseId = "0B1406BC-1418-4BC6-B14F-A47972D0EB5F",
+        Construct = typeof (ScheduleTriggerConstruct),
+        Binder = typeof (ScheduleBinder))]
+    public class ScheduleTrigger : Trigger
+    {
+        public override string VectorDrawingBrush
+        {
+            get { return Resources.Triggers.Schedule.R.VectorDrawingBrush; }
+        }
+
+        public override string Label
+        {
+            get { return Resources.Triggers.Schedule.R.TriggerLabel; }
+        }
+
+        public override string Title
+        {
+            get { return Resources.Triggers.Schedule.R.TriggerTitle; }
+        }
+
+        public override string Description
+        {
+            get { return Resources.Triggers.Schedule.R.TriggerDescription1; }
+        }
+
+        public override System.Drawing.Icon TriggerIcon16
+        {
+            get { return IconHelper.GetSize16(Resources.Triggers.Schedule.R.TriggerSchedule); }
+        }
+
+        public override System.Drawing.Icon TriggerIcon24
+        {
+            get
+            {
+                return IconHelper.GetSize24(Resources.Triggers.Schedule.R.TriggerSchedule);
+            }
+        }
+
+        public override System.Drawing.Icon TriggerIcon32
+        {
+            get { return IconHelper.GetSize32(Resources.Triggers.Schedule.R.TriggerSchedule); }
+        }
+
+        public override System.Drawing.Icon TriggerIcon48
+        {
+            get
+            {
+                return IconHelper.GetSize48(Resources.Triggers.Schedule.R.TriggerSchedule);
+            }
+        }
+
+        public override System.Drawing.Icon TriggerIcon64
+        { 
+            get { return IconHelper.GetSize64(Resources.Triggers.Schedule.R.TriggerSchedule); }
+        }
+
+        public override HelpTopics HelpTopic
+        {
+            get { return Library.Suite == HostSuite.SimpleOla ? HelpTopics.SimpleOla_Trigger_Schedule : HelpTopics.AMP_Overview_Trigger_Schedule; }
+        }
+
+        private static String LocalizeMonthlyRecurrenceMode(MonthlyRecurrenceMode mode)
+        {
+            if (mode == MonthlyRecurrenceMode.LastWeekday)
+                return Resources.Triggers.Schedule.R.Last;
+
+            int index = (int)mode;
+            var texts = new[]
+            {
+                Resources.Triggers.Schedule.R.Day,
+                Resources.Triggers.Schedule.R.Day,
+                Resources.Triggers.Schedule.R.Workday,
+                Resources.Triggers.Schedule.R.Workday
+            };
+
+            return (index >= 0 && index < texts.Length) ? texts[index] : String.Empty;
+        }
+
+        private static String LocalizeOccurrence(MonthlyRecurrenceMode mode, MonthlyRecurringWeekdayOccurrence occurrence)
+        {
+            if (mode == MonthlyRecurrenceMode.LastWeekday)
+                return Resources.Triggers.Schedule.R.Last;
+
+            int index = (int)occurrence;
+            var texts = new[]
+            {
+                Resources.Triggers.Schedule.R.First,
+                Resources.Triggers.Schedule.R.Second,
+                Resources.Triggers.Schedule.R.Third,
+                Resources.Triggers.Schedule.R.Fourth
+            };
+
+            return (index >= 0 && index < texts.Length) ? texts[index] : String.Empty;
+        }
+
+        private static String LocalizeDayOfWeek(DayOfWeek dayOfWeek)
+        {
+            return System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(dayOfWeek);
+        }
+
+        private static String LocalizeMonths(System.Collections.Generic.IEnumerable<Int32> monthIndices)
+        {
+            return String.Join(", ", monthIndices.Select(monthIndex => System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(monthIndex)));
+        }
+
+        public static void BuildExclusionDescription(ScheduleExclusion schedule, System.Text.StringBuilder sb)
+        {
+            if (schedule.Mode == ExclusionMode.Date)
+            {
+                if (schedule.HasStartTime || schedule.HasEndTime)
+                {
+                    if (schedule.SpecificDate != DateTimeOffset.MinValue)
+                    {
+                        sb.AppendFormat(
+                            Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_CUSTOM_TIMERANGE_DESC_f,
+                            schedule.SpecificDate,
+                            DateTime.Today.Add(schedule.StartTime),
+                            DateTime.Today.Add(schedule.EndTime));
+                    }
+                    else
+                    {
+                        sb.AppendFormat(
+                            Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_DAILY_DESC_f,
+                            DateTime.Today.Add(schedule.StartTime),
+                            DateTime.Today.Add(schedule.EndTime));
+                    }
+                }
+                else
+                {
+                    if (schedule.SpecificDate == DateTimeOffset.MinValue)
+                    {
+                        sb.AppendFormat(
+                           Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_DAILY_DESC_f,
+                           DateTime.Today.Add(schedule.StartTime),
+                           DateTime.Today.Add(schedule.EndTime));
+                    }
+                    else
+                    {
+                        sb.AppendFormat(
+                                              Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_CUSTOM_DESC_f,
+                                              schedule.SpecificDate);
+                    }
+                }
+            }
+            else if (schedule.Mode == ExclusionMode.Holiday)
+            {
+                if (schedule.HasStartTime || schedule.HasEndTime)
+                {
+                    sb.AppendFormat(
+                        Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_HOLIDAYS_TIMERANGE_DESC_f,
+                        schedule.HolidayCountry,
+                        DateTime.Today.Add(schedule.StartTime),
+                        DateTime.Today.Add(schedule.EndTime));
+                }
+                else
+                {
+                    sb.AppendFormat(
+                        Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_HOLIDAYS_DESC_f,
+                        schedule.HolidayCountry);
+                }
+            }
+            else if (schedule.Mode == ExclusionMode.Weekday)
+            {
+                var description = String.Join(", ", schedule.Weekdays.Select((dayOfWeek) => LocalizeDayOfWeek(dayOfWeek)));
+
+                if (schedule.HasStartTime || schedule.HasEndTime)
+                {
+                    sb.AppendFormat(
+                        Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_WEEK_TIMERANGE_DESC_f,
+                        description,
+                        DateTime.Today.Add(schedule.StartTime),
+                        DateTime.Today.Add(schedule.EndTime));
+                }
+                else
+                {
+                    sb.AppendFormat(
+                        Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_WEEK_DESC_f,
+                        description);
+                }
+            }
+            else if (schedule.Mode == ExclusionMode.Month)
+            {
+                if (schedule.MonthlyRecurrence == MonthlyRecurrenceMode.SpecificDay
+                    || schedule.MonthlyRecurrence == MonthlyRecurrenceMode.LastDay
+                    || schedule.MonthlyRecurrence == MonthlyRecurrenceMode.WorkdayN
+                    || schedule.MonthlyRecurrence == MonthlyRecurrenceMode.LastWorkday)
+                {
+                    if (schedule.MonthlyRecurrence == MonthlyRecurrenceMode.LastDay
+                        || schedule.MonthlyRecurrence == MonthlyRecurrenceMode.LastWorkday)
+                    {
+                        if (!schedule.HasStartTime && !schedule.HasEndTime)
+                        {
+                            if (schedule.Months.Count < 1)
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_LASTDAY_EVERYMONTH_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence));
+                            }
+                            else
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_LASTDAY_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence),
+                                                   LocalizeMonths(schedule.Months));
+                            }
+                        }
+                        else
+                        {
+                            if (schedule.Months.Count < 1)
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_LASTDAY_EVERYMONTH_TIMERANGE_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence),
+                                                   DateTime.Today.Add(schedule.StartTime),
+                                                   DateTime.Today.Add(schedule.EndTime));
+                            }
+                            else
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_LASTDAY_TIMERANGE_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence),
+                                                   LocalizeMonths(schedule.Months),
+                                                   DateTime.Today.Add(schedule.StartTime),
+                                                   DateTime.Today.Add(schedule.EndTime));
+                            }
+                        }
+                    }
+                    else
+                    {
+                        int dayIndex = schedule.MonthlyRecurrence == MonthlyRecurrenceMode.SpecificDay ? schedule.MonthlyRecurringDayIndex : schedule.MonthlyRecurringWorkdayIndex;
+
+                        if (!schedule.HasStartTime && !schedule.HasEndTime)
+                        {
+                            if (schedule.Months.Count < 1)
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_DAY_EVERYMONTH_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence),
+                                                   dayIndex);
+                            }
+                            else
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_DAY_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence),
+                                                   dayIndex,
+                                                   LocalizeMonths(schedule.Months));
+                            }
+                        }
+                        else
+                        {
+                            if (schedule.Months.Count < 1)
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_DAY_EVERYMONTH_TIMERANGE_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence),
+                                                   dayIndex,
+                                                   DateTime.Today.Add(schedule.StartTime),
+                                                   DateTime.Today.Add(schedule.EndTime));
+                            }
+                            else
+                            {
+                                sb.AppendFormat(
+                                                   Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_DAY_TIMERANGE_DESC_f,
+                                                   LocalizeMonthlyRecurrenceMode(schedule.MonthlyRecurrence),
+                                                   dayIndex,
+                                                   LocalizeMonths(schedule.Months),
+                                                   DateTime.Today.Add(schedule.StartTime),
+                                                   DateTime.Today.Add(schedule.EndTime));
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    if (!schedule.HasStartTime && !schedule.HasEndTime)
+                    {
+                        if (schedule.Months.Count < 1)
+                        {
+                            sb.AppendFormat(
+                                               Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_CUSTOM_EVERYMONTH_DESC_f,
+                                               LocalizeOccurrence(schedule.MonthlyRecurrence, schedule.MonthlyRecurringWeekdayOccurrence),
+                                               LocalizeDayOfWeek(schedule.MonthlyRecurringWeekday));
+                        }
+                        else
+                        {
+                            sb.AppendFormat(
+                                               Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_CUSTOM_DESC_f,
+                                               LocalizeOccurrence(schedule.MonthlyRecurrence, schedule.MonthlyRecurringWeekdayOccurrence),
+                                               LocalizeDayOfWeek(schedule.MonthlyRecurringWeekday),
+                                               LocalizeMonths(schedule.Months));
+                        }
+                    }
+                    else
+                    {
+                        if (schedule.Months.Count < 1)
+                        {
+                            sb.AppendFormat(
+                                               Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_CUSTOM_EVERYMONTH_TIMERANGE_DESC_f,
+                                               LocalizeOccurrence(schedule.MonthlyRecurrence, schedule.MonthlyRecurringWeekdayOccurrence),
+                                               LocalizeDayOfWeek(schedule.MonthlyRecurringWeekday),
+                                               DateTime.Today.Add(schedule.StartTime),
+                                               DateTime.Today.Add(schedule.EndTime));
+                        }
+                        else
+                        {
+                            sb.AppendFormat(
+                                                      Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_MONTH_CUSTOM_TIMERANGE_DESC_f,
+                                                      LocalizeOccurrence(schedule.MonthlyRecurrence, schedule.MonthlyRecurringWeekdayOccurrence),
+                                                      LocalizeDayOfWeek(schedule.MonthlyRecurringWeekday),
+                                                      LocalizeMonths(schedule.Months),
+                                                      DateTime.Today.Add(schedule.StartTime),
+                                                      DateTime.Today.Add(schedule.EndTime));
+                        }
+                    }
+                }
+            }
+            else
+            {
+                if (schedule.HasStartTime || schedule.HasEndTime)
+                {
+                    sb.AppendFormat(
+                        Resources.Triggers.Schedule.R.AMCMSCHEDULE_EXCLUDE_DAILY_DESC_f,
+                        DateTime.Today.Add(schedule.StartTime),
+                        DateTime.Today.Add(schedule.EndTime));
+                }
+            }
+        }
+
+        protected override void Describe(IBinder binder, System.Text.StringBuilder sb)
+        {
+            var packet = (ScheduleBinder)binder;
+
+            if (packet.Mode == ScheduleMode.Custom)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_CUSTOM_DESC_f, String.Join(", ", packet.CustomSchedules.Select(dateTime => dateTime.ToString("g"))));
+            }
+            else if (packet.Mode == ScheduleMode.Day)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_DAILY_DESC_f, packet.Interval, packet.NextLaunchDate);
+            }
+            else if (packet.Mode == ScheduleMode.Second)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, packet.Interval, Resources.Triggers.Schedule.R.Seconds);
+            }
+            else if (packet.Mode == ScheduleMode.Minute)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, packet.Interval, Resources.Triggers.Schedule.R.Minutes);
+            }
+            else if (packet.Mode == ScheduleMode.Hour)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, packet.Interval, Resources.Triggers.Schedule.R.Hours);
+            }
+            else if (packet.Mode == ScheduleMode.Week)
+            {
+                var description = String.Join(", ", packet.Weekdays.Select((dayOfWeek) => LocalizeDayOfWeek(dayOfWeek)));
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_WEEK_DESC_f, packet.Interval, description, packet.NextLaunchDate);
+            }
+            else if (packet.Mode == ScheduleMode.Holiday)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_HOLIDAYS_DESC_f, String.Join(", ", packet.HolidayCountries));
+            }
+            else if (packet.Mode == ScheduleMode.Month)
+            {
+                if (packet.MonthMeasure == MonthMeasure.LastDay || packet.MonthMeasure == MonthMeasure.LastWorkDay)
+                {
+                    if (packet.Months.Count == 0)
+                    {
+                        if (packet.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_EVERYMONTH_DESC_f, packet.MonthMeasure, packet.NextLaunchDate);
+                        else
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_EVERYMONTH_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, packet.NextLaunchDate);
+                    }
+                    else
+                    {
+                        if (packet.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_DESC_f, packet.MonthMeasure, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                        else
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                    }
+                }
+                else if (packet.MonthMeasure == MonthMeasure.CountDay || packet.MonthMeasure == MonthMeasure.WorkDay)
+                {
+                    int index = packet.MonthMeasure == MonthMeasure.CountDay ? packet.DayIndex : packet.WorkDayIndex;
+
+                    if (packet.Months.Count == 0)
+                    {
+                        if (packet.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_EVERYMONTH_DESC_f, packet.MonthMeasure, index, packet.NextLaunchDate);
+                        else
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_EVERYMONTH_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, index, packet.NextLaunchDate);
+                    }
+                    else
+                    {
+                        if (packet.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_DESC_f, packet.MonthMeasure, index, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                        else
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, index, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                    }
+                }
+                else
+                {
+                    if (packet.Months.Count == 0)
+                    {
+                        if (packet.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_EVERYMONTH_DESC_f, packet.WeekIndex, packet.WeekDay, packet.NextLaunchDate);
+                        else
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_EVERYMONTH_DESC_INTERVAL_f, packet.Interval, packet.WeekIndex, packet.WeekDay, packet.NextLaunchDate);
+                    }
+                    else
+                    {
+                        if (packet.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_DESC_f, packet.WeekIndex, packet.WeekDay, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                        else
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_DESC_INTERVAL_f, packet.Interval, packet.WeekIndex, packet.WeekDay, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                    }
+                }
+            }
+
+            foreach (ScheduleExclusion schedule in packet.Exclusions)
+                BuildExclusionDescription(schedule, sb);
+            
+            if (packet.ReschedulingAction == ReschedulingAction.Reschedule)
+            {
+                sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_ONTASKLATE_DONOTRUN_DESC);
+            }
+            else if (packet.ReschedulingAction == ReschedulingAction.Disable)
+            {
+                sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_LATE_DISABLE_DESC);
+            }
+
+            if (packet.ReschedulingTime == ReschedulingTime.LaunchTime)
+            {
+                sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_RESCHEDULE_LAUNCH_DESC);
+            }
+            else if (packet.ReschedulingTime == ReschedulingTime.Disable)
+            {
+                sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_RESCHEDULE_DISABLE_DESC);
+            }
+
+            if (packet.HasEndDate)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_END_DESC_f, packet.EndDate, packet.EndDate);
+            }
+
+            if (packet.Possible && packet.NextLaunchDate != DateTimeOffset.MinValue)
+            {
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_NEXTLAUNCHDATE_f, packet.NextLaunchDate);
+            }
+            else
+            {
+                sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_NONEXTLAUNCHDATE);
+            }
+        }
+    }
+}
