@@ -133,7 +133,7 @@ namespace AutoMate.Triggers.Stock
 
       // Enterprise-specific is the one generic type left out of the summary; every other generic
       // type is written with its enum name.
-      if( sndiTrigger.GenericType != SNMPtrapGenericType.SNMPtrapGenTypeEnterpriseSpecific )
+      if( sndiTrigger.GenericType != SNMPGenericType.EnterpriseSpecific )
       {
         sb.AppendFormat( R.TriggerSDSNMP_GenericType, sndiTrigger.GenericType );
       }

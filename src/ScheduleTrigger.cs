@@ -190,7 +190,7 @@ namespace AutoMate.Triggers.Stock
             }
             else if (schedule.Mode == ExclusionMode.Month)
             {
-                if (schedule.MonthlyRecurrence == MonthlyRecurrenceMode.SpecificDay
+                if (schedule.MonthlyRecurrence == MonthlyRecurrenceMode.DayN
                     || schedule.MonthlyRecurrence == MonthlyRecurrenceMode.LastDay
                     || schedule.MonthlyRecurrence == MonthlyRecurrenceMode.WorkdayN
                     || schedule.MonthlyRecurrence == MonthlyRecurrenceMode.LastWorkday)
@@ -237,7 +237,7 @@ namespace AutoMate.Triggers.Stock
                     }
                     else
                     {
-                        int dayIndex = schedule.MonthlyRecurrence == MonthlyRecurrenceMode.SpecificDay ? schedule.MonthlyRecurringDayIndex : schedule.MonthlyRecurringWorkdayIndex;
+                        int dayIndex = schedule.MonthlyRecurrence == MonthlyRecurrenceMode.DayN ? schedule.MonthlyRecurringDayIndex : schedule.MonthlyRecurringWorkdayIndex;
 
                         if (!schedule.HasStartTime && !schedule.HasEndTime)
                         {
@@ -389,9 +389,9 @@ namespace AutoMate.Triggers.Stock
                             sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, LocalizeMonths(packet.Months), packet.NextLaunchDate);
                     }
                 }
-                else if (packet.MonthMeasure == MonthMeasure.CountDay || packet.MonthMeasure == MonthMeasure.WorkDay)
+                else if (packet.MonthMeasure == MonthMeasure.Day || packet.MonthMeasure == MonthMeasure.WorkDay)
                 {
-                    int index = packet.MonthMeasure == MonthMeasure.CountDay ? packet.DayIndex : packet.WorkDayIndex;
+                    int index = packet.MonthMeasure == MonthMeasure.Day ? packet.DayIndex : packet.WorkDayIndex;
 
                     if (packet.Months.Count == 0)
                     {

@@ -2,8 +2,6 @@ using System.Linq;
 using AMA = AutoMate.Accessibility;
 using AutoMate.Constructs;
 using AutoMate.Constructs.v11;
-using AMD = AutoMate.Dialogs;
-using AutoMate.Resources.Triggers.Stock;
 using AutoMate.Triggers.Stock;
 using AutoMate.Triggers.Stock.Binders;
 using Guid = System.Guid;

@@ -1,8 +1,6 @@
 using AMA = AutoMate.Accessibility;
 using AutoMate.Constructs;
 using AutoMate.Constructs.v11;
-using AMD = AutoMate.Dialogs;
-using AutoMate.Resources.Triggers.Stock;
 using System;
 using D = System.Diagnostics.Debug;
 
@@ -17,7 +15,7 @@ namespace AutoMate.Triggers.Stock.Binders
         private const   string  PMeasure        =   "MEASURE";
         private const   string  PDelay          =   "DELAY";
 
-        private const   TimeUnit DMeasure        =   TimeUnit.Minute;
+        private const   TimeUnit DMeasure        =   TimeUnit.Minutes;
         private const   int     DDelay          =   1;
 
         public int DelayValue

@@ -4,8 +4,6 @@ using Guid = System.Guid;
 using AMA = AutoMate.Accessibility;
 using AutoMate.Constructs;
 using AutoMate.Constructs.v11;
-using AMD = AutoMate.Dialogs;
-using AutoMate.Resources.Triggers.Stock;
 
 
 namespace AutoMate.Triggers.Stock.Binders

@@ -876,7 +876,7 @@ namespace AutoMate.Triggers.Stock.Binders
                 CustomSchedules.Clear();
                 // Custom dates are stored as %DateSerial...% expressions. StringToDateTime accepts
                 // both the plain and the expression form.
-                foreach (var day in aml.GetStringDateTimeArray(PDays, '%')) CustomSchedules.Add(StringToDateTime(day));
+                foreach (var day in aml.GetStringDateTimeArray(PDays, ',')) CustomSchedules.Add(StringToDateTime(day));
             }
 
             else if (Mode == ScheduleMode.Holiday)

@@ -1,8 +1,6 @@
 using AMA = AutoMate.Accessibility;
 using AutoMate.Constructs;
 using AutoMate.Constructs.v11;
-using AMD = AutoMate.Dialogs;
-using AutoMate.Resources.Triggers.Stock;
 using AutoMate.Triggers.Stock;
 using AutoMate.Triggers.Stock.Binders;
 using Guid = System.Guid;

@@ -262,7 +262,7 @@ namespace AutoMate.Triggers.Stock.Binders.Schedule
             ScheduleExclusion result = new ScheduleExclusion();
             switch (exclude.ScheduleType)
             {
-                case ScheduleType.Specific:
+                case ScheduleType.Date:
                     result.Mode = ExclusionMode.Date;
                     result.SpecificDate = ScheduleBinder.StringToDateTime(exclude.Day);
                     break;
@@ -296,7 +296,7 @@ namespace AutoMate.Triggers.Stock.Binders.Schedule
                                 result.MonthlyRecurringDayIndex = ScheduleBinder.StringToInteger(exclude.Frequency, 1);
                             }
                             break;
-                        case MonthlyScheduleDay.WorkDay:
+                        case MonthlyScheduleDay.Workday:
                             if (string.Equals(exclude.Frequency, "last", StringComparison.InvariantCultureIgnoreCase))
                             {
                                 result.MonthlyRecurrence = MonthlyRecurrenceMode.LastWorkday;
@@ -491,7 +491,7 @@ namespace AutoMate.Triggers.Stock.Binders.Schedule
             ExcludeSchedule result = new ExcludeSchedule();
             if (Mode == ExclusionMode.Date)
             {
-                result.Type = ScheduleType.Specific;
+                result.Type = ScheduleType.Date;
                 // DateTimeOffset.MinValue is treated as "no date chosen", so Day stays unset.
                 if (SpecificDate != DateTimeOffset.MinValue)
                     result.Day = ScheduleBinder.DateTimeToString(SpecificDate);
@@ -525,7 +525,7 @@ namespace AutoMate.Triggers.Stock.Binders.Schedule
                 else if (MonthlyRecurrence == MonthlyRecurrenceMode.WorkdayN ||
                          MonthlyRecurrence == MonthlyRecurrenceMode.LastWorkday)
                 {
-                    result.Scalar = MonthlyScheduleDay.WorkDay;
+                    result.Scalar = MonthlyScheduleDay.Workday;
 
                     result.Frequency = MonthlyRecurrence == MonthlyRecurrenceMode.LastWorkday
                                            ? "last"
