@@ -298,15 +298,17 @@ namespace AutoMate.Constructs.v11
         }
     }
 
-    public class ExcludeSchedule
+    /// <summary>
+    /// The fields the two stored forms of a schedule exclusion share.
+    /// </summary>
+    public abstract class ScheduleExclusionFields
     {
-        public ExcludeSchedule()
+        protected ScheduleExclusionFields()
         {
             Weeks = new List<string>();
             Months = new List<string>();
         }
 
-        public ScheduleType Type { get; set; }
         public string Day { get; set; }
         public string HolidayCountry { get; set; }
         public List<string> Weeks { get; private set; }
@@ -317,23 +319,14 @@ namespace AutoMate.Constructs.v11
         public string EndTime { get; set; }
     }
 
-    public class ExclusionPeriod
+    public class ExcludeSchedule : ScheduleExclusionFields
     {
-        public ExclusionPeriod()
-        {
-            Weeks = new List<string>();
-            Months = new List<string>();
-        }
+        public ScheduleType Type { get; set; }
+    }
 
+    public class ExclusionPeriod : ScheduleExclusionFields
+    {
         public ScheduleType ScheduleType { get; set; }
-        public string Day { get; set; }
-        public string HolidayCountry { get; set; }
-        public List<string> Weeks { get; private set; }
-        public List<string> Months { get; private set; }
-        public MonthlyScheduleDay Scalar { get; set; }
-        public string Frequency { get; set; }
-        public string StartTime { get; set; }
-        public string EndTime { get; set; }
 
         public static ExclusionPeriod FromExcludeSchedule(ExcludeSchedule schedule)
         {
