@@ -810,9 +810,9 @@ namespace AutoMate.Triggers.Stock.Binders
                 Interval = aml.GetIntegerDefault(PMonthInterval, DMonthInterval);
 
                 Months.Clear();
-                // A missing MONTHS key yields the full name list, which maps to months 1 to 12 and
-                // leaves every flag true.
-                foreach (var monthName in aml.GetStringArrayDefault(PMonths, ',', MonthNames))
+                // A missing MONTHS key yields no months, which means every month, as in the
+                // construct loader, and leaves every flag true.
+                foreach (var monthName in aml.GetStringArrayDefault(PMonths, ',', new string[0]))
                 {
                     Months.Add(StringToMonthIndex(monthName));
                 }

@@ -409,7 +409,7 @@ namespace AutoMate.Triggers.Stock.Binders.Schedule
                     if (index >= months.Length || index >= scalars.Length || index >= frequencies.Length)
                         continue;
                     exclusion.Mode = ExclusionMode.Month;
-                    string[] monthNames = months[index].Split(new char[] { ',' });
+                    string[] monthNames = months[index].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (string monthName in monthNames)
                         exclusion.Months.Add(ScheduleBinder.StringToMonthIndex(monthName));
 

@@ -427,7 +427,7 @@ namespace AutoMate.Triggers.Stock.Binders.Schedule
                         continue;
                     }
                     exclusion.Mode = ExclusionMode.Month;
-                    var monthNames = months[index].Split(',');
+                    var monthNames = months[index].Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     foreach (var monthName in monthNames)
                         exclusion.Months.Add(ScheduleBinder.StringToMonthIndex(monthName));
                     var scalar = scalars[index];
