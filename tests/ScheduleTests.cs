@@ -7,6 +7,7 @@ using AutoMate.Triggers.Stock.Binders;
 using AutoMate.Triggers.Stock.Binders.Schedule;
 using Example;
 using Xunit;
+using static Tests.Binders;
 
 namespace Tests
 {
@@ -45,20 +46,6 @@ namespace Tests
                 string.Concat(flags.Select(f => f ? "x" : ".")), string.Join(",", b.Months));
         }
 
-        private static ScheduleBinder Loaded(string markup)
-        {
-            var binder = new ScheduleBinder();
-            binder.Load(AmlElement.Parse(markup));
-            return binder;
-        }
-
-        private static ScheduleBinder Loaded(TriggerConstruct construct)
-        {
-            var binder = new ScheduleBinder();
-            binder.Load(construct);
-            return binder;
-        }
-
         [Theory]
         [InlineData("MEASURE='day' FREQUENCY='15'", "Day|15|1|Monday|First|1|xxxxxxxxxxxx|", "15|1|Day|",
             "Runs on Day 15 of every month at 09:00.")]
@@ -78,9 +65,9 @@ namespace Tests
             var host = Host.Play(markup);
             var construct = (ScheduleTriggerConstruct)host.Construct;
 
-            Assert.Equal(fields, MonthFields(Loaded(markup)));
+            Assert.Equal(fields, MonthFields(Loaded<ScheduleBinder>(markup)));
             Assert.Equal(stored, string.Join("|", construct.Frequency, construct.MonthInterval, construct.Measure, string.Join(",", construct.Month)));
-            Assert.Equal(fields, MonthFields(Loaded(host.Construct)));
+            Assert.Equal(fields, MonthFields(Loaded<ScheduleBinder>(host.Construct)));
             Assert.Equal(Settings(markup), Settings(host.Markup.ToString()));
             Assert.Equal(description + " Next launch 15 January 2027 09:00.", host.Description);
         }
@@ -93,7 +80,7 @@ namespace Tests
 
             Assert.Empty(((ScheduleTriggerConstruct)host.Construct).Month);
             Assert.Null(host.Markup.Element.Attribute("MONTHS"));
-            Assert.StartsWith("Runs on Day 2 of every month", host.Trigger.Describe(Loaded(host.Construct)));
+            Assert.StartsWith("Runs on Day 2 of every month", host.Trigger.Describe(Loaded<ScheduleBinder>(host.Construct)));
         }
 
         [Fact]
@@ -104,8 +91,8 @@ namespace Tests
             var host = Host.Play(markup);
             var dates = new[] { "2027-01-04 09:00", "2027-02-01 18:30" };
 
-            Assert.Equal(dates, Loaded(markup).CustomSchedules.Select(d => d.ToString("yyyy-MM-dd HH:mm")));
-            Assert.Equal(dates, Loaded(host.Construct).CustomSchedules.Select(d => d.ToString("yyyy-MM-dd HH:mm")));
+            Assert.Equal(dates, Loaded<ScheduleBinder>(markup).CustomSchedules.Select(d => d.ToString("yyyy-MM-dd HH:mm")));
+            Assert.Equal(dates, Loaded<ScheduleBinder>(host.Construct).CustomSchedules.Select(d => d.ToString("yyyy-MM-dd HH:mm")));
             Assert.Equal(XElementAttribute(markup, "DAYS"), host.Markup.Element.Attribute("DAYS").Value);
             Assert.StartsWith("Runs on 01/04/2027 09:00, 02/01/2027 18:30.", host.Description);
         }
@@ -139,34 +126,27 @@ namespace Tests
             Assert.Equal("12/31/2027 23:00:00", ((ScheduleTriggerConstruct)late.Construct).End);
             Assert.Equal("%DateSerial(2027,12,31) + TimeSerial(23,00,00)%", late.Markup.Element.Attribute("END").Value);
 
-            var binder = Loaded(late.Markup.ToString());
+            var binder = Loaded<ScheduleBinder>(late.Markup.ToString());
             binder.HasEndDate = false;
             var construct = new ScheduleTriggerConstruct { End = "12/31/2027 23:00:00" };
             binder.Save(construct);
             Assert.Equal("", construct.End);
-            Assert.DoesNotContain("END=", Saved(binder));
+            Assert.DoesNotContain("END=", Saved(binder).ToString());
 
             var disabled = Host.Play("<AMSCHEDULETRIGGER ONTASKLATE='disable' RESCHEDULE='disable' POSSIBLE='NO'"
                 + " NEXTLAUNCHDATE='%DateSerial(2027,01,15) + TimeSerial(09,00,00)%' />");
             Assert.Equal("Runs every 1 day(s) at 09:00. A late task disables the trigger. The task is not rescheduled. No next launch.", disabled.Description);
-            Assert.Equal(Settings(disabled.Markup.ToString()), Settings(Saved(Loaded(disabled.Markup.ToString()))));
+            Assert.Equal(Settings(disabled.Markup.ToString()), Settings(Saved(Loaded<ScheduleBinder>(disabled.Markup.ToString())).ToString()));
 
             var before = DateTimeOffset.Now.AddSeconds(-1);
-            Assert.InRange(Loaded("<AMSCHEDULETRIGGER POSSIBLE='YES' />").NextLaunchDate, before, DateTimeOffset.Now);
-        }
-
-        private static string Saved(IBinder binder)
-        {
-            var aml = new AmlElement(new System.Xml.Linq.XElement("AMSCHEDULETRIGGER"));
-            binder.Save(aml);
-            return aml.ToString();
+            Assert.InRange(Loaded<ScheduleBinder>("<AMSCHEDULETRIGGER POSSIBLE='YES' />").NextLaunchDate, before, DateTimeOffset.Now);
         }
 
         [Fact]
         public void ExclusionsStayAlignedThroughMarkupAndConstruct()
         {
             var host = Host.Play(Exclusions);
-            var expected = Loaded(Exclusions).Exclusions.Select(Fields).ToArray();
+            var expected = Loaded<ScheduleBinder>(Exclusions).Exclusions.Select(Fields).ToArray();
 
             Assert.Equal(new[]
             {
@@ -187,11 +167,11 @@ namespace Tests
 
             var construct = (ScheduleTriggerConstruct)host.Construct;
             Assert.All(construct.ExclusionSchedules.Cast<object>(), item => Assert.IsType<ExcludeSchedule>(item));
-            Assert.Equal(expected, Loaded(construct).Exclusions.Select(Fields));
+            Assert.Equal(expected, Loaded<ScheduleBinder>(construct).Exclusions.Select(Fields));
             var periods = new ScheduleTriggerConstruct();
             foreach (ExcludeSchedule item in construct.ExclusionSchedules)
                 periods.ExclusionSchedules.Add(ExclusionPeriod.FromExcludeSchedule(item));
-            Assert.Equal(expected, Loaded(periods).Exclusions.Select(Fields));
+            Assert.Equal(expected, Loaded<ScheduleBinder>(periods).Exclusions.Select(Fields));
 
             Assert.Equal("Runs every 1 day(s) at 09:00. Not on 2027-03-01. Not on 2027-03-02 from 08:00 to 12:00. Not on Monday, Tuesday."
                 + " Not on Monday, Tuesday from 08:00 to 12:00. Not on day 15 of January, July. Not on day 15 of any month from 08:00 to 12:00."

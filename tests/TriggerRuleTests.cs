@@ -8,6 +8,7 @@ using AutoMate.Triggers.Stock.Binders;
 using AutoMate.Utilities.v11;
 using Example;
 using Xunit;
+using static Tests.Binders;
 
 namespace Tests
 {
@@ -19,27 +20,6 @@ namespace Tests
         public void Dispose()
         {
             Library.Installed = HostSuite.Enterprise;
-        }
-
-        private static T Loaded<T>(string markup) where T : IBinder, new()
-        {
-            var binder = new T();
-            binder.Load(AmlElement.Parse(markup));
-            return binder;
-        }
-
-        private static T Loaded<T>(TriggerConstruct construct) where T : IBinder, new()
-        {
-            var binder = new T();
-            binder.Load(construct);
-            return binder;
-        }
-
-        private static AmlElement Saved(IBinder binder)
-        {
-            var aml = new AmlElement(new System.Xml.Linq.XElement("TRIGGER"));
-            binder.Save(aml);
-            return aml;
         }
 
         private static string Sets(WindowBinder binder)
