@@ -93,13 +93,8 @@ namespace Tests
 
             Assert.Equal(dates, Loaded<ScheduleBinder>(markup).CustomSchedules.Select(d => d.ToString("yyyy-MM-dd HH:mm")));
             Assert.Equal(dates, Loaded<ScheduleBinder>(host.Construct).CustomSchedules.Select(d => d.ToString("yyyy-MM-dd HH:mm")));
-            Assert.Equal(XElementAttribute(markup, "DAYS"), host.Markup.Element.Attribute("DAYS").Value);
+            Assert.Equal(AmlElement.Parse(markup).GetString("DAYS"), host.Markup.GetString("DAYS"));
             Assert.StartsWith("Runs on 01/04/2027 09:00, 02/01/2027 18:30.", host.Description);
-        }
-
-        private static string XElementAttribute(string markup, string key)
-        {
-            return System.Xml.Linq.XElement.Parse(markup).Attribute(key).Value;
         }
 
         [Theory]

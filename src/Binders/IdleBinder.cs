@@ -31,7 +31,7 @@ namespace AutoMate.Triggers.Stock.Binders
         }
         
         /// <summary>
-        /// Combines value and unit, e.g. 5 with Minute gives five minutes.
+        /// Combines value and unit, e.g. 5 with Minutes gives five minutes.
         /// </summary>
         public TimeSpan Delay
         {
@@ -61,7 +61,7 @@ namespace AutoMate.Triggers.Stock.Binders
         #endregion
         #region AML
         /// <summary>
-        /// A missing delay reads as 1 and a missing unit as Minute, so the default is one minute.
+        /// A missing delay reads as 1 and a missing unit as Minutes, so the default is one minute.
         /// </summary>
         public override void Load(IAmlReader aml)
         {
@@ -72,7 +72,7 @@ namespace AutoMate.Triggers.Stock.Binders
 
         }
         /// <summary>
-        /// Values equal to the defaults, 1 and Minute, are omitted from the markup.
+        /// Values equal to the defaults, 1 and Minutes, are omitted from the markup.
         /// </summary>
         public override void Save(IAmlWriter aml)
         {
