@@ -27,8 +27,9 @@ namespace Tests
                 Assert.False(string.IsNullOrEmpty(trigger.Label));
                 Assert.False(string.IsNullOrEmpty(trigger.Title));
                 Assert.False(string.IsNullOrEmpty(trigger.Description));
-                foreach (var icon in new[] { trigger.TriggerIcon16, trigger.TriggerIcon24, trigger.TriggerIcon32, trigger.TriggerIcon48, trigger.TriggerIcon64 })
-                    Assert.NotNull(icon);
+                var icons = new[] { trigger.TriggerIcon16, trigger.TriggerIcon24, trigger.TriggerIcon32, trigger.TriggerIcon48, trigger.TriggerIcon64 };
+                Assert.Equal(new[] { 16, 24, 32, 48, 64 }, icons.Select(icon => icon.Width));
+                Assert.Equal(new[] { 16, 24, 32, 48, 64 }, icons.Select(icon => icon.Height));
             }
         }
 
