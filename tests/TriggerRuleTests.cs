@@ -92,6 +92,19 @@ namespace Tests
             Assert.Equal(new[] { "USERNAMES", "PASSWORDS", "PRIVACYPASSWORDS", "ENCRYPTIONALGORITHMS", "AUTHENTICATIONALGORITHM" },
                 host.Markup.Element.Attributes().Select(a => a.Name.LocalName));
             Assert.Equal("Fires on SNMP traps from any host, generic type AnyType", host.Description);
+            var single = Host.Play("<AMSNMPTRAPTRIGGER USERNAMES='ann' PASSWORDS='' PRIVACYPASSWORDS='' ENCRYPTIONALGORITHMS='none' AUTHENTICATIONALGORITHM='md5' />");
+            Assert.Equal("ann,,MD5,,NoEncryption", credentials(Loaded<SNMPBinder>(single.Markup.ToString())));
+
+            Func<SNMPBinder> anyCommunity = () =>
+            {
+                var typed = Loaded<SNMPBinder>("<AMSNMPTRAPTRIGGER COMMUNITY='public' />");
+                typed.SNMPCommunity = SNMPCommunity.AnyCommunity;
+                return typed;
+            };
+            var construct = new SNMPTriggerConstruct();
+            anyCommunity().Save(construct);
+            Assert.Equal(SNMPBinder.Default_Filter, construct.Community);
+            Assert.Null(Saved(anyCommunity()).Element.Attribute("COMMUNITY"));
 
             var specific = Host.Play("<AMSNMPTRAPTRIGGER IPSTART='10.0.0.1' IPEND='' GENERICTYPE='enterprisespecific' SPECIFICTYPE='7' />");
             Assert.Equal("Fires on SNMP traps from any host, specific type 7", specific.Description);
@@ -134,6 +147,8 @@ namespace Tests
                 web.Markup.ToString());
             var list = Host.Play("<AMSHAREPOINTTRIGGER SITEURL='http://sp.test' SCOPE='list' LIST='Docs' LISTADDED='YES' USERTYPE='agentdefault' USERNAME='ann' />");
             Assert.Equal("<AMSHAREPOINTTRIGGER SITEURL=\"http://sp.test\" SCOPE=\"list\" LIST=\"Docs\" USERTYPE=\"agentdefault\" />", list.Markup.ToString());
+            Assert.Equal("<AMSHAREPOINTTRIGGER SITEURL=\"http://sp.test\" USERTYPE=\"nouser\" />",
+                Host.Play("<AMSHAREPOINTTRIGGER SITEURL='http://sp.test' USERTYPE='nouser' />").Markup.ToString());
         }
 
         [Fact]
@@ -144,6 +159,7 @@ namespace Tests
             Assert.Equal("<AMPERFORMANCETRIGGER CATEGORYNAME=\"Processor\" INSTANCENAME=\"_Total\" COUNTERNAME=\"% Idle Time\" />", old.Markup.ToString());
             Assert.Equal("Watches the counter '% Processor Time' of Processor.",
                 Host.Play("<AMPERFORMANCETRIGGER OPERATOR='above' AMOUNT='10' TIMEPERIOD='3' TIMEPERIODUNIT='seconds' />").Description);
+            Assert.EndsWith(" for 30 Seconds.", Host.Play("<AMPERFORMANCETRIGGER TIMEPERIOD='30' MEASURE='seconds' />").Description);
         }
 
         [Theory]
@@ -168,6 +184,9 @@ namespace Tests
         public void OtherTriggersKeepTheirStoredRules()
         {
             Assert.True(Loaded<KeyEventBinder>("<AMKEYTRIGGER PROCESS='' />").IsProcessRequired);
+            var anyProcess = Host.Play("<AMPROCESSTRIGGER ACTION='start' PROCESSNAME='*' />");
+            Assert.Equal("*|<AMPROCESSTRIGGER ACTION=\"start\" PROCESSNAME=\"*\" />",
+                ((ProcessTriggerConstruct)anyProcess.Construct).ProcessName + "|" + anyProcess.Markup);
             Assert.Equal("<AMDATABASETRIGGER TYPE=\"oracle\" SERVER=\"ora1\" USERNAME=\"\" PASSWORD=\"\" NOTIFICATIONPORT=\"1521\" TABLE=\"t\" />",
                 Host.Play("<AMDATABASETRIGGER TYPE='oracle' SERVER='ora1' DATABASE='x' WINDOWSAUTH='YES' NOTIFICATIONPORT='1521' TABLE='t' />").Markup.ToString());
 

@@ -229,6 +229,11 @@ namespace AutoMate.Triggers.Stock.Binders
             {
                 Instance = aml.GetString(PInstanceV6);
             }
+
+            if (aml.Has(PTimePeriodUnitV6))
+            {
+                ThresholdUnits = aml.GetEnumDefault<TimeUnit>(PTimePeriodUnitV6, ThresholdUnits);
+            }
         }
 
         public override void Save(IAmlWriter aml)

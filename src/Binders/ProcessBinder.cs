@@ -83,8 +83,8 @@ namespace AutoMate.Triggers.Stock.Binders
             var process             = (ProcessTriggerConstruct)construct;
 
             process.Action          = Action;
-            // An empty name is saved as empty, not turned back into "*".
-            process.ProcessName     = ProcessName;
+            // An empty name is turned back into "*", the any-process name it is shown for.
+            process.ProcessName     = string.IsNullOrEmpty(ProcessName) ? "*" : ProcessName;
             
             if(Action == ProcessState.Ended)
                 process.Started     = Started;
@@ -116,7 +116,7 @@ namespace AutoMate.Triggers.Stock.Binders
 
             aml.SetEnumDefault(PAction,Action,ProcessState.Hung);
              
-            aml.SetString(PProcessName,ProcessName,false);
+            aml.SetString(PProcessName,string.IsNullOrEmpty(ProcessName) ? "*" : ProcessName,false);
                         
             if(Action == ProcessState.Ended)
                 aml.SetBooleanDefault(PStarted,Started,DStarted);

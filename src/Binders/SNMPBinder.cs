@@ -351,7 +351,6 @@ namespace AutoMate.Triggers.Stock.Binders
                 this.SNMPAgent = SNMPAgent.SpecificHost;
             }
 
-            snmp.Community = this.Community;
             string s = SNMPCommunity.ToString();
             // Selecting AnyCommunity in the selector forces the stored text to the marker, even if
             // a specific community was typed.
@@ -365,6 +364,7 @@ namespace AutoMate.Triggers.Stock.Binders
             {
                 this.SNMPCommunity = SNMPCommunity.SpecificCommunity;
             }
+            snmp.Community = this.Community;
 
             snmp.Enterprise = this.Enterprise;
             if (this.Enterprise.Equals(SNMPBinder.Default_Filter))
@@ -525,7 +525,7 @@ namespace AutoMate.Triggers.Stock.Binders
                 bind.User = listUser[i];
                 // Decryption is skipped for empty entries. An empty password in the joined list is
                 // kept as an empty string.
-                string passWordTest = listPass[i];
+                string passWordTest = i < listPass.Count ? listPass[i] : String.Empty;
                 if (!String.IsNullOrEmpty(passWordTest))
                 {
                     passWordTest = Decrypt(passWordTest);
@@ -554,7 +554,7 @@ namespace AutoMate.Triggers.Stock.Binders
                 }
                 catch { }
 
-                passWordTest = listPrivPass[i];
+                passWordTest = i < listPrivPass.Count ? listPrivPass[i] : String.Empty;
                 if (!String.IsNullOrEmpty(passWordTest))
                 {
                     passWordTest = Decrypt(passWordTest);
@@ -617,17 +617,17 @@ namespace AutoMate.Triggers.Stock.Binders
                 this.SNMPAgent = SNMPAgent.SpecificHost;
             }
 
-            aml.SetStringDefault(PCommunity, this.Community, SNMPBinder.Default_Filter);
             if (this.Community.Equals(SNMPBinder.Default_Filter) ||
                 this.SNMPCommunity == SNMPCommunity.AnyCommunity)
             {
-                this.Community.Equals(SNMPBinder.Default_Filter);
+                this.Community = SNMPBinder.Default_Filter;
                 this.SNMPCommunity = SNMPCommunity.AnyCommunity;
             }
             else
             {
                 this.SNMPCommunity = SNMPCommunity.SpecificCommunity;
             }
+            aml.SetStringDefault(PCommunity, this.Community, SNMPBinder.Default_Filter);
 
             aml.SetStringDefault(PEnterprise, this.Enterprise, SNMPBinder.Default_Filter);
             if (this.Enterprise.Equals(SNMPBinder.Default_Filter))

@@ -638,6 +638,7 @@ namespace AutoMate.Triggers.Stock.Binders
                 NextLaunchDate = DateTimeOffset.Now;
             // Stored exclusions may be in either of two types. ExcludeSchedule is converted to
             // ExclusionPeriod before it is wrapped.
+            Exclusions.Clear();
             for (var i = 0; i < c.ExclusionSchedules.Count; i++)
             {
                 object item = c.ExclusionSchedules[i];
@@ -889,7 +890,8 @@ namespace AutoMate.Triggers.Stock.Binders
             NextLaunchDate = StringToDateTime(aml.GetStringDefault(PNextLaunchDate, DNextLaunchDate));
             if (LastLaunchDate == DateTimeOffset.MinValue && NextLaunchDate == DateTimeOffset.MinValue)
                 NextLaunchDate = DateTimeOffset.Now;
-            // Exclusions are appended to the existing collection.
+            // Exclusions replace the existing collection's contents.
+            Exclusions.Clear();
             foreach (var exclusion in Schedule.ScheduleExclusion.FromAml(aml))
                 Exclusions.Add(exclusion);
             EndDate = StringToDateTime(aml.GetStringDefault(PEnd, DEndDate));

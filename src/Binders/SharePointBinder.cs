@@ -418,12 +418,8 @@ namespace AutoMate.Triggers.Stock.Binders
                 if (RoleAssignmentDeleted) aml.SetBoolean(PRoleAssignmentDeleted, RoleAssignmentDeleted);
             }
 
-            // The user type is written only for AgentDefault or Specified; any other mode is
-            // omitted and reloads as Specified.
-            if (UserMode == FileUserMode.AgentDefault || UserMode == FileUserMode.Specified)
-            {
-                aml.SetEnum(PUserType, UserMode);
-            }
+            // The user type is written for every mode, since a missing one reloads as Specified.
+            aml.SetEnum(PUserType, UserMode);
             // Credentials are written only for Specified mode, so switching to another mode
             // discards the stored username, password and domain on save.
             if (UserMode == FileUserMode.Specified)
