@@ -100,10 +100,10 @@ namespace AutoMate.Triggers.Stock
     /// </summary>
     protected override void Describe( Triggers.IBinder binder, StringBuilder sb )
     {
-      SNMPBinder sndiTrigger = ( SNMPBinder )binder;
+      SNMPBinder snmpBinder = ( SNMPBinder )binder;
       // Equals is called on IPStart, IPEnd, Community, Enterprise and SpecificType, so a null in
       // any of them throws NullReferenceException.
-      if( sndiTrigger.IPStart.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) && sndiTrigger.IPEnd.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
+      if( snmpBinder.IPStart.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) && snmpBinder.IPEnd.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
       {
         sb.Append( R.TriggerSDSNMP );
       }
@@ -111,9 +111,9 @@ namespace AutoMate.Triggers.Stock
       {
         // An empty IPEnd means no range is given, so the generic text is used even when IPStart
         // names an address.
-        if( !String.IsNullOrEmpty( sndiTrigger.IPEnd ) )
+        if( !String.IsNullOrEmpty( snmpBinder.IPEnd ) )
         {
-          sb.AppendFormat( R.TriggerSDSNMP_IpRange, sndiTrigger.IPStart, sndiTrigger.IPEnd );
+          sb.AppendFormat( R.TriggerSDSNMP_IpRange, snmpBinder.IPStart, snmpBinder.IPEnd );
         }
         else
         {
@@ -121,34 +121,34 @@ namespace AutoMate.Triggers.Stock
         }
       }
 
-      if( !sndiTrigger.Community.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
+      if( !snmpBinder.Community.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
       {
-        sb.AppendFormat( R.TriggerSDSNMP_Community, sndiTrigger.Community );
+        sb.AppendFormat( R.TriggerSDSNMP_Community, snmpBinder.Community );
       }
 
-      if( !sndiTrigger.Enterprise.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
+      if( !snmpBinder.Enterprise.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
       {
-        sb.AppendFormat( R.TriggerSDSNMP_Enterprise, sndiTrigger.Enterprise );
+        sb.AppendFormat( R.TriggerSDSNMP_Enterprise, snmpBinder.Enterprise );
       }
 
       // Enterprise-specific is the one generic type left out of the summary; every other generic
       // type is written with its enum name.
-      if( sndiTrigger.GenericType != SNMPGenericType.EnterpriseSpecific )
+      if( snmpBinder.GenericType != SNMPGenericType.EnterpriseSpecific )
       {
-        sb.AppendFormat( R.TriggerSDSNMP_GenericType, sndiTrigger.GenericType );
+        sb.AppendFormat( R.TriggerSDSNMP_GenericType, snmpBinder.GenericType );
       }
 
-      if( !sndiTrigger.SpecificType.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
+      if( !snmpBinder.SpecificType.Equals( "Any", StringComparison.InvariantCultureIgnoreCase ) )
       {
-        sb.AppendFormat( R.TriggerSDSNMP_SpecificType, sndiTrigger.SpecificType );
+        sb.AppendFormat( R.TriggerSDSNMP_SpecificType, snmpBinder.SpecificType );
       }
 
       // These notes appear only when OIDs or time ticks are not set to string notation.
-      if( !sndiTrigger.OIDStringNotation )
+      if( !snmpBinder.OIDStringNotation )
       {
         sb.Append( R.TriggerSDSNMP_OID );
       }
-      if( !sndiTrigger.TimetickStringNotation )
+      if( !snmpBinder.TimetickStringNotation )
       {
         sb.Append( R.TriggerSDSNMP_TimeValues );
       }

@@ -339,123 +339,123 @@ namespace AutoMate.Triggers.Stock
 
         protected override void Describe(IBinder binder, System.Text.StringBuilder sb)
         {
-            var packet = (ScheduleBinder)binder;
+            var scheduleBinder = (ScheduleBinder)binder;
 
-            if (packet.Mode == ScheduleMode.Custom)
+            if (scheduleBinder.Mode == ScheduleMode.Custom)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_CUSTOM_DESC_f, String.Join(", ", packet.CustomSchedules.Select(dateTime => dateTime.ToString("g"))));
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_CUSTOM_DESC_f, String.Join(", ", scheduleBinder.CustomSchedules.Select(dateTime => dateTime.ToString("g"))));
             }
-            else if (packet.Mode == ScheduleMode.Day)
+            else if (scheduleBinder.Mode == ScheduleMode.Day)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_DAILY_DESC_f, packet.Interval, packet.NextLaunchDate);
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_DAILY_DESC_f, scheduleBinder.Interval, scheduleBinder.NextLaunchDate);
             }
-            else if (packet.Mode == ScheduleMode.Second)
+            else if (scheduleBinder.Mode == ScheduleMode.Second)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, packet.Interval, Resources.Triggers.Schedule.R.Seconds);
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, scheduleBinder.Interval, Resources.Triggers.Schedule.R.Seconds);
             }
-            else if (packet.Mode == ScheduleMode.Minute)
+            else if (scheduleBinder.Mode == ScheduleMode.Minute)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, packet.Interval, Resources.Triggers.Schedule.R.Minutes);
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, scheduleBinder.Interval, Resources.Triggers.Schedule.R.Minutes);
             }
-            else if (packet.Mode == ScheduleMode.Hour)
+            else if (scheduleBinder.Mode == ScheduleMode.Hour)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, packet.Interval, Resources.Triggers.Schedule.R.Hours);
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_SEC_DESC_f, scheduleBinder.Interval, Resources.Triggers.Schedule.R.Hours);
             }
-            else if (packet.Mode == ScheduleMode.Week)
+            else if (scheduleBinder.Mode == ScheduleMode.Week)
             {
-                var description = String.Join(", ", packet.Weekdays.Select((dayOfWeek) => LocalizeDayOfWeek(dayOfWeek)));
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_WEEK_DESC_f, packet.Interval, description, packet.NextLaunchDate);
+                var description = String.Join(", ", scheduleBinder.Weekdays.Select((dayOfWeek) => LocalizeDayOfWeek(dayOfWeek)));
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_WEEK_DESC_f, scheduleBinder.Interval, description, scheduleBinder.NextLaunchDate);
             }
-            else if (packet.Mode == ScheduleMode.Holiday)
+            else if (scheduleBinder.Mode == ScheduleMode.Holiday)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_HOLIDAYS_DESC_f, String.Join(", ", packet.HolidayCountries));
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_HOLIDAYS_DESC_f, String.Join(", ", scheduleBinder.HolidayCountries));
             }
-            else if (packet.Mode == ScheduleMode.Month)
+            else if (scheduleBinder.Mode == ScheduleMode.Month)
             {
-                if (packet.MonthMeasure == MonthMeasure.LastDay || packet.MonthMeasure == MonthMeasure.LastWorkDay)
+                if (scheduleBinder.MonthMeasure == MonthMeasure.LastDay || scheduleBinder.MonthMeasure == MonthMeasure.LastWorkDay)
                 {
-                    if (packet.Months.Count == 0)
+                    if (scheduleBinder.Months.Count == 0)
                     {
-                        if (packet.Interval == 1)
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_EVERYMONTH_DESC_f, packet.MonthMeasure, packet.NextLaunchDate);
+                        if (scheduleBinder.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_EVERYMONTH_DESC_f, scheduleBinder.MonthMeasure, scheduleBinder.NextLaunchDate);
                         else
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_EVERYMONTH_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, packet.NextLaunchDate);
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_EVERYMONTH_DESC_INTERVAL_f, scheduleBinder.Interval, scheduleBinder.MonthMeasure, scheduleBinder.NextLaunchDate);
                     }
                     else
                     {
-                        if (packet.Interval == 1)
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_DESC_f, packet.MonthMeasure, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                        if (scheduleBinder.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_DESC_f, scheduleBinder.MonthMeasure, LocalizeMonths(scheduleBinder.Months), scheduleBinder.NextLaunchDate);
                         else
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_LASTDAY_DESC_INTERVAL_f, scheduleBinder.Interval, scheduleBinder.MonthMeasure, LocalizeMonths(scheduleBinder.Months), scheduleBinder.NextLaunchDate);
                     }
                 }
-                else if (packet.MonthMeasure == MonthMeasure.Day || packet.MonthMeasure == MonthMeasure.WorkDay)
+                else if (scheduleBinder.MonthMeasure == MonthMeasure.Day || scheduleBinder.MonthMeasure == MonthMeasure.WorkDay)
                 {
-                    int index = packet.MonthMeasure == MonthMeasure.Day ? packet.DayIndex : packet.WorkDayIndex;
+                    int index = scheduleBinder.MonthMeasure == MonthMeasure.Day ? scheduleBinder.DayIndex : scheduleBinder.WorkDayIndex;
 
-                    if (packet.Months.Count == 0)
+                    if (scheduleBinder.Months.Count == 0)
                     {
-                        if (packet.Interval == 1)
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_EVERYMONTH_DESC_f, packet.MonthMeasure, index, packet.NextLaunchDate);
+                        if (scheduleBinder.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_EVERYMONTH_DESC_f, scheduleBinder.MonthMeasure, index, scheduleBinder.NextLaunchDate);
                         else
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_EVERYMONTH_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, index, packet.NextLaunchDate);
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_EVERYMONTH_DESC_INTERVAL_f, scheduleBinder.Interval, scheduleBinder.MonthMeasure, index, scheduleBinder.NextLaunchDate);
                     }
                     else
                     {
-                        if (packet.Interval == 1)
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_DESC_f, packet.MonthMeasure, index, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                        if (scheduleBinder.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_DESC_f, scheduleBinder.MonthMeasure, index, LocalizeMonths(scheduleBinder.Months), scheduleBinder.NextLaunchDate);
                         else
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_DESC_INTERVAL_f, packet.Interval, packet.MonthMeasure, index, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_DAY_DESC_INTERVAL_f, scheduleBinder.Interval, scheduleBinder.MonthMeasure, index, LocalizeMonths(scheduleBinder.Months), scheduleBinder.NextLaunchDate);
                     }
                 }
                 else
                 {
-                    if (packet.Months.Count == 0)
+                    if (scheduleBinder.Months.Count == 0)
                     {
-                        if (packet.Interval == 1)
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_EVERYMONTH_DESC_f, packet.WeekIndex, packet.WeekDay, packet.NextLaunchDate);
+                        if (scheduleBinder.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_EVERYMONTH_DESC_f, scheduleBinder.WeekIndex, scheduleBinder.WeekDay, scheduleBinder.NextLaunchDate);
                         else
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_EVERYMONTH_DESC_INTERVAL_f, packet.Interval, packet.WeekIndex, packet.WeekDay, packet.NextLaunchDate);
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_EVERYMONTH_DESC_INTERVAL_f, scheduleBinder.Interval, scheduleBinder.WeekIndex, scheduleBinder.WeekDay, scheduleBinder.NextLaunchDate);
                     }
                     else
                     {
-                        if (packet.Interval == 1)
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_DESC_f, packet.WeekIndex, packet.WeekDay, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                        if (scheduleBinder.Interval == 1)
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_DESC_f, scheduleBinder.WeekIndex, scheduleBinder.WeekDay, LocalizeMonths(scheduleBinder.Months), scheduleBinder.NextLaunchDate);
                         else
-                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_DESC_INTERVAL_f, packet.Interval, packet.WeekIndex, packet.WeekDay, LocalizeMonths(packet.Months), packet.NextLaunchDate);
+                            sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_MONTH_CUSTOM_DESC_INTERVAL_f, scheduleBinder.Interval, scheduleBinder.WeekIndex, scheduleBinder.WeekDay, LocalizeMonths(scheduleBinder.Months), scheduleBinder.NextLaunchDate);
                     }
                 }
             }
 
-            foreach (ScheduleExclusion schedule in packet.Exclusions)
+            foreach (ScheduleExclusion schedule in scheduleBinder.Exclusions)
                 BuildExclusionDescription(schedule, sb);
             
-            if (packet.ReschedulingAction == ReschedulingAction.Reschedule)
+            if (scheduleBinder.ReschedulingAction == ReschedulingAction.Reschedule)
             {
                 sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_ONTASKLATE_DONOTRUN_DESC);
             }
-            else if (packet.ReschedulingAction == ReschedulingAction.Disable)
+            else if (scheduleBinder.ReschedulingAction == ReschedulingAction.Disable)
             {
                 sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_LATE_DISABLE_DESC);
             }
 
-            if (packet.ReschedulingTime == ReschedulingTime.LaunchTime)
+            if (scheduleBinder.ReschedulingTime == ReschedulingTime.LaunchTime)
             {
                 sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_RESCHEDULE_LAUNCH_DESC);
             }
-            else if (packet.ReschedulingTime == ReschedulingTime.Disable)
+            else if (scheduleBinder.ReschedulingTime == ReschedulingTime.Disable)
             {
                 sb.Append(Resources.Triggers.Schedule.R.AMCMSCHEDULE_RESCHEDULE_DISABLE_DESC);
             }
 
-            if (packet.HasEndDate)
+            if (scheduleBinder.HasEndDate)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_END_DESC_f, packet.EndDate, packet.EndDate);
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_END_DESC_f, scheduleBinder.EndDate, scheduleBinder.EndDate);
             }
 
-            if (packet.Possible && packet.NextLaunchDate != DateTimeOffset.MinValue)
+            if (scheduleBinder.Possible && scheduleBinder.NextLaunchDate != DateTimeOffset.MinValue)
             {
-                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_NEXTLAUNCHDATE_f, packet.NextLaunchDate);
+                sb.AppendFormat(Resources.Triggers.Schedule.R.AMCMSCHEDULE_NEXTLAUNCHDATE_f, scheduleBinder.NextLaunchDate);
             }
             else
             {

@@ -87,87 +87,87 @@ namespace AutoMate.Triggers.Stock
 
         protected override void Describe(IBinder binder, System.Text.StringBuilder sb)
         {
-            var packet = (ServiceBinder)binder;
+            var serviceBinder = (ServiceBinder)binder;
 
-            if (packet.Action == ServiceState.Started)
+            if (serviceBinder.Action == ServiceState.Started)
             {
-                if (String.Equals(packet.ServiceName, "*"))
+                if (String.Equals(serviceBinder.ServiceName, "*"))
                 {
                     sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_STARTNONAME_DESC);
                 }
                 else
                 {
-                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_STARTNAME_DESC_f, packet.ServiceName);
+                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_STARTNAME_DESC_f, serviceBinder.ServiceName);
                 }
             }
-            else if (packet.Action == ServiceState.Stopped)
+            else if (serviceBinder.Action == ServiceState.Stopped)
             {
-                if (String.Equals(packet.ServiceName, "*"))
+                if (String.Equals(serviceBinder.ServiceName, "*"))
                 {
                     sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_STOPNONAME_DESC);
                 }
                 else
                 {
-                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_STOPNAME_DESC_f, packet.ServiceName);
+                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_STOPNAME_DESC_f, serviceBinder.ServiceName);
                 }
             }
-            else if (packet.Action == ServiceState.Resumed)
+            else if (serviceBinder.Action == ServiceState.Resumed)
             {
-                if (String.Equals(packet.ServiceName, "*"))
+                if (String.Equals(serviceBinder.ServiceName, "*"))
                 {
                     sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_RESUMENONAME_DESC);
                 }
                 else
                 {
-                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_RESUMENAME_DESC_f, packet.ServiceName);
+                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_RESUMENAME_DESC_f, serviceBinder.ServiceName);
                 }
             }
-            else if (packet.Action == ServiceState.Paused)
+            else if (serviceBinder.Action == ServiceState.Paused)
             {
-                if (String.Equals(packet.ServiceName, "*"))
+                if (String.Equals(serviceBinder.ServiceName, "*"))
                 {
                     sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_PAUSENONAME_DESC);
                 }
                 else
                 {
-                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_PAUSENAME_DESC_f, packet.ServiceName);
+                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_PAUSENAME_DESC_f, serviceBinder.ServiceName);
                 }
             }
-            else if (packet.Action == ServiceState.Hung)
+            else if (serviceBinder.Action == ServiceState.Hung)
             {
-                if (String.Equals(packet.ServiceName, "*"))
+                if (String.Equals(serviceBinder.ServiceName, "*"))
                 {
                     sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_HUNGNONAME_DESC);
                 }
                 else
                 {
-                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_HUNGNAME_DESC_f, packet.ServiceName);
+                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_HUNGNAME_DESC_f, serviceBinder.ServiceName);
                 }
             }
-            else if (packet.Action == ServiceState.Installed)
+            else if (serviceBinder.Action == ServiceState.Installed)
             {
-                if (String.Equals(packet.ServiceName, "*"))
+                if (String.Equals(serviceBinder.ServiceName, "*"))
                 {
                     sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_INSTALLEDNONAME_DESC);
                 }
                 else
                 {
-                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_INSTALLEDNAME_DESC_f, packet.ServiceName);
+                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_INSTALLEDNAME_DESC_f, serviceBinder.ServiceName);
                 }
             }
-            else if (packet.Action == ServiceState.Removed)
+            else if (serviceBinder.Action == ServiceState.Removed)
             {
-                if (String.Equals(packet.ServiceName, "*"))
+                if (String.Equals(serviceBinder.ServiceName, "*"))
                 {
                     sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_REMOVEDNONAME_DESC);
                 }
                 else
                 {
-                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_REMOVEDNAME_DESC_f, packet.ServiceName);
+                    sb.AppendFormat(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_REMOVEDNAME_DESC_f, serviceBinder.ServiceName);
                 }
             }
 
-            if (packet.MustBeRunning)
+            if (serviceBinder.MustBeRunning)
                 sb.Append(Resources.Triggers.Service.R.AMCMSERVICETRIGGER_ALREADYSTARTED_DESC);
         }
     }

@@ -54,19 +54,19 @@ namespace AutoMate.Triggers.Stock
         {
             // The cast throws InvalidCastException if a binder of another type is passed, so this
             // trigger must only ever be described with a WMIBinder.
-            Binders.WMIBinder o = (Binders.WMIBinder)binder;
+            Binders.WMIBinder wmiBinder = (Binders.WMIBinder)binder;
 
             // A machine name switches to the remote summary, which formats both the query and the
             // machine; an empty or null machine means the local summary with the query alone.
-            if (!string.IsNullOrEmpty(o.Machine)) sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMIRemote, o.Query, o.Machine);
-            else sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMILocal, o.Query);
+            if (!string.IsNullOrEmpty(wmiBinder.Machine)) sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMIRemote, wmiBinder.Query, wmiBinder.Machine);
+            else sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMILocal, wmiBinder.Query);
 
             // The namespace line is always appended after the local or remote line, so the summary
             // order is query, namespace, then username.
-            sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMINamespace, o.Namespace);
+            sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMINamespace, wmiBinder.Namespace);
             // The username is appended only when set, so an empty username leaves no credential
             // line in the summary.
-            if (!string.IsNullOrEmpty(o.Username)) sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMIUsername, o.Username);
+            if (!string.IsNullOrEmpty(wmiBinder.Username)) sb.AppendFormat(AutoMate.Resources.Triggers.WMI.R.TriggerSDWMIUsername, wmiBinder.Username);
         }
     }
 }
