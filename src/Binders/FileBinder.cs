@@ -397,12 +397,12 @@ namespace AutoMate.Triggers.Stock.Binders
 
             // A null or empty password is passed through unchanged, so Decrypt only ever sees
             // non-empty text.
-            string passWordTest = fs.Password;
-            if (!String.IsNullOrEmpty(passWordTest))
+            string password = fs.Password;
+            if (!String.IsNullOrEmpty(password))
             {
-                passWordTest = Decrypt(passWordTest);
+                password = Decrypt(password);
             }
-            this.Password = passWordTest;
+            this.Password = password;
 
             this.Include = fs.Include;
             this.Exclude = fs.Exclude;
@@ -450,12 +450,12 @@ namespace AutoMate.Triggers.Stock.Binders
 
             // Encryption is symmetric with Decrypt in Load. Empty passwords stay empty rather than
             // becoming encrypted empty strings.
-            string passWordTest = this.Password;
-            if (!String.IsNullOrEmpty(passWordTest))
+            string password = this.Password;
+            if (!String.IsNullOrEmpty(password))
             {
-                passWordTest = Encrypt(passWordTest);
+                password = Encrypt(password);
             }
-            fs.Password = passWordTest;
+            fs.Password = password;
 
             fs.Include = this.Include;
             fs.Exclude = this.Exclude;
@@ -507,12 +507,12 @@ namespace AutoMate.Triggers.Stock.Binders
             this.Username = aml.GetStringDefault(PUsername, String.Empty);
             // The password is stored encrypted. An empty string means none was saved, and
             // decryption is skipped.
-            string passWordTest = aml.GetStringDefault(PPassword, String.Empty);
-            if (!String.IsNullOrEmpty(passWordTest))
+            string password = aml.GetStringDefault(PPassword, String.Empty);
+            if (!String.IsNullOrEmpty(password))
             {
-                passWordTest = Decrypt(passWordTest);
+                password = Decrypt(password);
             }
-            this.Password = passWordTest;
+            this.Password = password;
             this.Domain = aml.GetStringDefault(PDomain, String.Empty);
             // This default of 10 must match the default passed to SetIntegerDefault in Save.
             this.PollingInterval = aml.GetIntegerDefault(PPollingInterval, 10);
@@ -575,14 +575,14 @@ namespace AutoMate.Triggers.Stock.Binders
             {
                  aml.SetString(PUsername, Username, false);
 
-                 string passWordTest = Password;
-                 if (!String.IsNullOrEmpty(passWordTest))
+                 string password = Password;
+                 if (!String.IsNullOrEmpty(password))
                  {
-                     passWordTest = Encrypt(passWordTest);
+                     password = Encrypt(password);
                  }
                  // The password is written encrypted. An empty password is written as an empty
                  // string.
-                 aml.SetString(PPassword, passWordTest, false);
+                 aml.SetString(PPassword, password, false);
                  aml.SetString(PDomain, Domain, false);
             }
 

@@ -301,20 +301,20 @@ namespace AutoMate.Triggers.Stock.Binders
 
                 // Passwords arrive encrypted. Only non-empty values are decrypted, and empty ones
                 // stay empty.
-                string passWordTest = cred.AuthenticationPassword;
-                if (!String.IsNullOrEmpty(passWordTest))
+                string password = cred.AuthenticationPassword;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Decrypt(passWordTest);
+                    password = Decrypt(password);
                 }
-                bind.AuthenticationPassword = passWordTest;
+                bind.AuthenticationPassword = password;
                 bind.EncryptionAlgorithm = cred.EncryptionAlgorithm;
 
-                passWordTest = cred.PrivacyPassword;
-                if (!String.IsNullOrEmpty(passWordTest))
+                password = cred.PrivacyPassword;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Decrypt(passWordTest);
+                    password = Decrypt(password);
                 }
-                bind.PrivacyPassword = passWordTest;
+                bind.PrivacyPassword = password;
                 this.CredentialBindings.Add(bind);
             }
 
@@ -400,24 +400,24 @@ namespace AutoMate.Triggers.Stock.Binders
 
                 // This encrypted value replaces the plain one assigned just above, so only
                 // ciphertext is left on the construct.
-                string passWordTest = bin.AuthenticationPassword;
-                if (!String.IsNullOrEmpty(passWordTest))
+                string password = bin.AuthenticationPassword;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Encrypt(passWordTest);
+                    password = Encrypt(password);
                 }
-                cred.AuthenticationPassword = passWordTest;
+                cred.AuthenticationPassword = password;
                 cred.EncryptionAlgorithm = bin.EncryptionAlgorithm;
 
                 cred.PrivacyPassword = bin.PrivacyPassword;
 
                 // The privacy password follows the same rule. The plain value is overwritten with
                 // its encrypted form when it is non-empty.
-                passWordTest = bin.PrivacyPassword;
-                if (!String.IsNullOrEmpty(passWordTest))
+                password = bin.PrivacyPassword;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Encrypt(passWordTest);
+                    password = Encrypt(password);
                 }
-                cred.PrivacyPassword = passWordTest;
+                cred.PrivacyPassword = password;
 
                 snmp.Credentials.Add(cred);
             }
@@ -525,12 +525,12 @@ namespace AutoMate.Triggers.Stock.Binders
                 bind.User = listUser[i];
                 // Decryption is skipped for empty entries. An empty password in the joined list is
                 // kept as an empty string.
-                string passWordTest = i < listPass.Count ? listPass[i] : String.Empty;
-                if (!String.IsNullOrEmpty(passWordTest))
+                string password = i < listPass.Count ? listPass[i] : String.Empty;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Decrypt(passWordTest);
+                    password = Decrypt(password);
                 }
-                bind.AuthenticationPassword = passWordTest;
+                bind.AuthenticationPassword = password;
                 // Any is set first, so if the lookup below throws, the binding keeps Any.
                 bind.AuthenticationAlgorithm = AuthenticationAlgorithms.Any;
                 try
@@ -554,12 +554,12 @@ namespace AutoMate.Triggers.Stock.Binders
                 }
                 catch { }
 
-                passWordTest = i < listPrivPass.Count ? listPrivPass[i] : String.Empty;
-                if (!String.IsNullOrEmpty(passWordTest))
+                password = i < listPrivPass.Count ? listPrivPass[i] : String.Empty;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Decrypt(passWordTest);
+                    password = Decrypt(password);
                 }
-                bind.PrivacyPassword = passWordTest;
+                bind.PrivacyPassword = password;
                 // Any unrecognized name, matched without regard to case, falls back to
                 // NoEncryption.
                 bind.EncryptionAlgorithm = EncryptionAlgorithms.NoEncryption;
@@ -683,20 +683,20 @@ namespace AutoMate.Triggers.Stock.Binders
                 listUser.Add(cred.User);
                 // Passwords are encrypted before joining. Empty ones are added as empty entries so
                 // the positions stay aligned.
-                string passWordTest = cred.AuthenticationPassword;
-                if (!String.IsNullOrEmpty(passWordTest))
+                string password = cred.AuthenticationPassword;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Encrypt(passWordTest);
+                    password = Encrypt(password);
                 }
-                listPass.Add(passWordTest);
+                listPass.Add(password);
                 listAuthAlg.Add(EnumExtension.GetParameter(cred.AuthenticationAlgorithm));
 
-                passWordTest = cred.PrivacyPassword;
-                if (!String.IsNullOrEmpty(passWordTest))
+                password = cred.PrivacyPassword;
+                if (!String.IsNullOrEmpty(password))
                 {
-                    passWordTest = Encrypt(passWordTest);
+                    password = Encrypt(password);
                 }
-                listPrivPass.Add(passWordTest);
+                listPrivPass.Add(password);
                 listEncrAlg.Add(EnumExtension.GetParameter(cred.EncryptionAlgorithm));
             }
 

@@ -505,11 +505,11 @@ namespace AutoMate.Triggers.Stock.Binders
                 {
                     return (T)Enum.Parse(typeof(T), value, true);
                 }
-                foreach (var i in Enum.GetNames(typeof(T)))
+                foreach (var name in Enum.GetNames(typeof(T)))
                 {
-                    if (i.Equals(value, StringComparison.OrdinalIgnoreCase))
+                    if (name.Equals(value, StringComparison.OrdinalIgnoreCase))
                     {
-                        return (T)Enum.Parse(typeof(T), i);
+                        return (T)Enum.Parse(typeof(T), name);
                     }
                 }
             }

@@ -425,12 +425,12 @@ namespace AutoMate.Triggers.Stock.Binders
 		    var list = UnescapeList( csvAp, ';' );
 
 				var collectList = new List<ObjectPropertySetBinding>();
-					foreach (string sss in list)
+					foreach (string setText in list)
 					{
 						collectList.Add(new ObjectPropertySetBinding());
 
-						foreach (var ppp in ConvertStringToPropertyBindings(sss))
-							collectList.Last().ObjectProperties.Add(ppp);
+						foreach (var property in ConvertStringToPropertyBindings(setText))
+							collectList.Last().ObjectProperties.Add(property);
 					}
 					return collectList;
 	    }

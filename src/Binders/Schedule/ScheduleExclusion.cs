@@ -504,8 +504,8 @@ namespace AutoMate.Triggers.Stock.Binders.Schedule
             else if (Mode == ExclusionMode.Weekday)
             {
                 result.Type = ScheduleType.Weekly;
-                foreach (DayOfWeek Day in Weekdays)
-                    result.Weeks.Add(ScheduleBinder.DayOfWeekToString(Day));
+                foreach (DayOfWeek dayOfWeek in Weekdays)
+                    result.Weeks.Add(ScheduleBinder.DayOfWeekToString(dayOfWeek));
             }
             else if (Mode == ExclusionMode.Month)
             {
