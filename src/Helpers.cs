@@ -77,9 +77,7 @@ namespace AutoMate.Triggers.Stock
                 // Rewind after saving, or the constructor would read from the end of the stream.
                 memory.Position = 0;
 
-                var ico = new Icon(memory, size);
-
-                return ico;
+                return new Icon(memory, size);
             }
         }
     }

@@ -55,8 +55,7 @@ namespace AutoMate.Triggers.Stock.Binders
             // stay the same in the getter and the setter, or the two will read and write different
             // entries.
             get { return this.GetString("Folder"); }
-            set { SetValue("Folder", value)
-        ; }
+            set { SetValue("Folder", value); }
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace AutoMate.Triggers.Stock.Binders
         [ResourceDisplayName(typeof(TriggersResources), "FilePerformanceComputerTypeDisplay")]
         public ComputerType ComputerType
         {
-            get { return (ComputerType)GetValue<ComputerType>(nameof(ComputerType)); }
+            get { return GetValue<ComputerType>(nameof(ComputerType)); }
             set { SetValue(nameof(ComputerType), value); }
         }
 

@@ -351,7 +351,6 @@ namespace AutoMate.Triggers.Stock.Binders
                 this.SNMPAgent = SNMPAgent.SpecificHost;
             }
 
-            string s = SNMPCommunity.ToString();
             // Selecting AnyCommunity in the selector forces the stored text to the marker, even if
             // a specific community was typed.
             if (this.Community.Equals(SNMPBinder.Default_Filter) ||

@@ -359,9 +359,7 @@ namespace AutoMate.Triggers.Stock.Binders
 		    //// First escape double comma's with the NULL character
 		    csv = csv.Replace( ",,", "\0" );
 
-		    List<string> list = new List<string>( csv.Split( new char[] { ( ',' ) } ) );
-
-					return list.Select( s => s.Replace( "\0", "," ) );
+		    return csv.Split( ',' ).Select( s => s.Replace( "\0", "," ) );
 	    }
 
 	    /// <summary>
@@ -371,7 +369,7 @@ namespace AutoMate.Triggers.Stock.Binders
 	    /// </summary>
 	    protected static string EscapeList( IEnumerable<string> unescapedList, char delimiter )
 	    {
-		    string delimAsString = delimiter.ToString() ?? "";
+		    string delimAsString = delimiter.ToString();
 		    string escapedDelim = delimAsString + delimAsString;
 
 		    var escapedList =
@@ -392,15 +390,13 @@ namespace AutoMate.Triggers.Stock.Binders
 	    protected static IEnumerable<string> UnescapeList( string escapedList, char delimiter )
 	    {
 		    // save delimiters
-		    string delimAsString = delimiter.ToString() ?? "";
+		    string delimAsString = delimiter.ToString();
 		    string escapedDelim = delimAsString + delimAsString;
 
 		    // First escape delimiters with the NULL character
 		    string withEscapedDelimiters = escapedList.Replace( escapedDelim, "\0" );
 
-		    IEnumerable<string> list = new List<string>( withEscapedDelimiters.Split( delimiter ) );
-
-		    return list.Select( s => s.Replace( "\0", delimAsString ) );
+		    return withEscapedDelimiters.Split( delimiter ).Select( s => s.Replace( "\0", delimAsString ) );
 	    }
 
 		/// <summary>
@@ -471,10 +467,8 @@ namespace AutoMate.Triggers.Stock.Binders
 
 		    // Pairs are split only at the first '=', so a value can contain '='. A segment with no
 		    // '=' is dropped.
-		    var list = new List<string>( escapedCommaList.Split( ( ',' ) ) );
-
 		    return
-			    from s in list
+			    from s in escapedCommaList.Split( ',' )
 				    // unescape the commas
 				    let t = s.Replace( "\0", "," )
 
@@ -525,12 +519,9 @@ namespace AutoMate.Triggers.Stock.Binders
 
 	        if ( MustContainObjects )
 	        {
-		        // Detect whether we're using the AML format with "check" lists, or whether it uses key/value lists.
-				bool obsoleteNotation = UsingObsoleteObjectNotation( aml );
-
 		        // In the older format, each field is a separate comma list with YES or NO check
 		        // lists alongside. Entry i of every list describes control i.
-		        if ( obsoleteNotation == true )
+		        if ( UsingObsoleteObjectNotation( aml ) )
 		        {
 			        List<string> objectCheckTypes       = new List<string>( SplitDelimited( aml.GetStringDefault( PObsoleteCheckObjectType,  null ) ) );
 			        List<string> objectCheckNames       = new List<string>( SplitDelimited( aml.GetStringDefault( PObsoleteCheckObjectName,  null ) ) );
