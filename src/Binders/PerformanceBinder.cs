@@ -209,7 +209,7 @@ namespace AutoMate.Triggers.Stock.Binders
             Instance = aml.GetString(PInstance);
             Counter = aml.GetStringDefault(PCounter, DCounter);
             ThresholdValue = aml.GetLongDefault(PAmount, DefaultThresholdValue);
-            ThresholdOperator = aml.GetEnumDefault<ThresholdOperator>(POperator, Triggers.Stock.ThresholdOperator.Below);
+            ThresholdOperator = aml.GetEnumDefault<ThresholdOperator>(POperator, DefaultThresholdOperator);
             ThresholdLength = aml.GetUIntegerDefault(PTimePeriod, DefaultThresholdLength);
             ThresholdUnits = aml.GetEnumDefault<TimeUnit>(PTimePeriodUnit, DefaultThresholdUnits);
 
@@ -254,9 +254,9 @@ namespace AutoMate.Triggers.Stock.Binders
             // Each default passed here is the same one Load uses for a missing key, so values
             // round-trip. Changing a default on one side only would change loaded values.
             aml.SetLongDefault(PAmount, ThresholdValue, DefaultThresholdValue);
-            aml.SetEnumDefault(POperator, ThresholdOperator, ThresholdOperator.Below);
+            aml.SetEnumDefault(POperator, ThresholdOperator, DefaultThresholdOperator);
             aml.SetUIntegerDefault(PTimePeriod, ThresholdLength, DefaultThresholdLength);
-            aml.SetEnumDefault(PTimePeriodUnit, ThresholdUnits, TimeUnit.Minutes);
+            aml.SetEnumDefault(PTimePeriodUnit, ThresholdUnits, DefaultThresholdUnits);
         }
 
         #endregion

@@ -355,7 +355,7 @@ namespace AutoMate.Triggers.Stock.Binders
         /// </summary>
         internal static string MonthIndexToString(int monthIndex)
         {
-            if (monthIndex >= 1 && monthIndex <= 12) return MonthNames[monthIndex - 1];
+            if (monthIndex >= 1 && monthIndex <= MonthNames.Length) return MonthNames[monthIndex - 1];
             return MonthNames[0];
         }
 
@@ -937,7 +937,7 @@ namespace AutoMate.Triggers.Stock.Binders
             {
                 // The month branch writes FREQUENCY again, so the interval must go into
                 // MONTHINTERVAL instead.
-                aml.SetIntegerDefault(PMonthInterval, Interval, 1);
+                aml.SetIntegerDefault(PMonthInterval, Interval, DMonthInterval);
                 if (MonthMeasure == MonthMeasure.Day)
                 {
                     aml.SetEnum(PMeasure, MonthMeasure.Day);

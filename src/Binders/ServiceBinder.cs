@@ -23,8 +23,7 @@ namespace AutoMate.Triggers.Stock.Binders
         
 
         /// <summary>
-        /// Default action; the markup load and save below pass ServiceState.Hung directly, so keep
-        /// them in step if this changes.
+        /// Default action, shared by the markup load and save below.
         /// </summary>
         private const   ServiceState    DAction         =   ServiceState.Hung;
         private const   string          DServiceName    =   null;
@@ -90,7 +89,7 @@ namespace AutoMate.Triggers.Stock.Binders
             base.Load(aml);
 
             // A missing action reads as Hung, which also skips the started flag below.
-            Action          = aml.GetEnumDefault(PAction, ServiceState.Hung);
+            Action          = aml.GetEnumDefault(PAction, DAction);
             
             // A missing service name reads as null.
             ServiceName     = aml.GetStringDefault(PServiceName, DServiceName);
@@ -108,7 +107,7 @@ namespace AutoMate.Triggers.Stock.Binders
         {
             base.Save(aml);
             
-            aml.SetEnumDefault(PAction, Action, ServiceState.Hung);
+            aml.SetEnumDefault(PAction, Action, DAction);
             
             // Service name is written with the last argument true, unlike the optional fields
             // elsewhere that pass false.

@@ -493,18 +493,18 @@ namespace AutoMate.Triggers.Stock.Binders
 
             // These defaults match the defaults used in Save. A key that was left out because it
             // held its default therefore reads back as the same value.
-            this.WindowState = aml.GetEnumDefault(PAction, WindowState.Open);
+            this.WindowState = aml.GetEnumDefault(PAction, DAction);
             // There is only one TRIGGERONCE key, so both flags are read from it, just as in
             // Load(TriggerConstruct).
-            OnlyWhenOpened = aml.GetBooleanDefault(PTriggerOnce, false);
-            OnlyWhenClosed = aml.GetBooleanDefault(PTriggerOnce, false);
-            HoldFocus = aml.GetBooleanDefault(PHoldFocus, true);
+            OnlyWhenOpened = aml.GetBooleanDefault(PTriggerOnce, DTriggerOnce);
+            OnlyWhenClosed = aml.GetBooleanDefault(PTriggerOnce, DTriggerOnce);
+            HoldFocus = aml.GetBooleanDefault(PHoldFocus, DHoldFocus);
 
             TriggerDelay = TimeSpan.FromMilliseconds(aml.GetIntegerDefault(PDelay, DDelay));
 
-            int handle = aml.GetIntegerDefault(PWindowHandle, 0);
-            WindowBinding.WindowTitle = aml.GetStringDefault(PWindowTitle, "*");
-            WindowBinding.WindowClass = aml.GetStringDefault(PWindowClass, "*");
+            int handle = aml.GetIntegerDefault(PWindowHandle, DWindowHandle);
+            WindowBinding.WindowTitle = aml.GetStringDefault(PWindowTitle, DWindowTitle);
+            WindowBinding.WindowClass = aml.GetStringDefault(PWindowClass, DWindowClass);
 	        WindowBinding.WindowHandle = handle.ToString();
 
 	        // Filter flags come only from the values here. A title or class of "*" or a handle of
@@ -513,8 +513,8 @@ namespace AutoMate.Triggers.Stock.Binders
 	        WindowBinding.IsFilteredByWindowClass = !string.Equals( WindowBinding.WindowClass, "*" );
 	        WindowBinding.IsFilteredByWindowHandle = ( handle != 0 );
 
-            IsChildWindow = aml.GetBooleanDefault(PChildWindow, false);
-	        MustContainObjects = aml.GetBooleanDefault( PContainsObjects, false );
+            IsChildWindow = aml.GetBooleanDefault(PChildWindow, DChildWindow);
+	        MustContainObjects = aml.GetBooleanDefault( PContainsObjects, DContainsObjects );
 	        ObjectBindings.Clear();
 
 	        if ( MustContainObjects )
@@ -620,14 +620,14 @@ namespace AutoMate.Triggers.Stock.Binders
         {
             base.Save(aml);
 
-            aml.SetEnumDefault(PAction, WindowState, WindowState.Open);
+            aml.SetEnumDefault(PAction, WindowState, DAction);
 
             if (WindowState == WindowState.Open)
-                aml.SetBooleanDefault(PTriggerOnce, OnlyWhenOpened, false);
+                aml.SetBooleanDefault(PTriggerOnce, OnlyWhenOpened, DTriggerOnce);
             else if (WindowState == WindowState.Closed)
-                aml.SetBooleanDefault(PTriggerOnce, OnlyWhenClosed, false);
+                aml.SetBooleanDefault(PTriggerOnce, OnlyWhenClosed, DTriggerOnce);
             else if (WindowState == WindowState.Focused) 
-                aml.SetBooleanDefault(PHoldFocus, HoldFocus, true);
+                aml.SetBooleanDefault(PHoldFocus, HoldFocus, DHoldFocus);
 
             aml.SetIntegerDefault(PDelay, (int) TriggerDelay.TotalMilliseconds, DDelay);
 
@@ -640,25 +640,25 @@ namespace AutoMate.Triggers.Stock.Binders
 	        // the wildcard default.
 	        if ( WindowBinding.IsFilteredByWindowTitle )
 			{
-		        aml.SetStringDefault( PWindowTitle, WindowBinding.WindowTitle, "*" );
+		        aml.SetStringDefault( PWindowTitle, WindowBinding.WindowTitle, DWindowTitle );
 	        }
 
 	        if ( WindowBinding.IsFilteredByWindowClass )
 			{
-		        aml.SetStringDefault( PWindowClass, WindowBinding.WindowClass, "*" );
+		        aml.SetStringDefault( PWindowClass, WindowBinding.WindowClass, DWindowClass );
 	        }
 
 	        if ( WindowBinding.IsFilteredByWindowHandle )
 			{
-		        aml.SetIntegerDefault( PWindowHandle, handle, 0 );
+		        aml.SetIntegerDefault( PWindowHandle, handle, DWindowHandle );
 	        }
 
 	        if ( WindowState == WindowState.Focused || WindowState == WindowState.NotFocused )
 	        {
-		        aml.SetBooleanDefault( PChildWindow, IsChildWindow, false );
+		        aml.SetBooleanDefault( PChildWindow, IsChildWindow, DChildWindow );
 	        }
 
-	        aml.SetBooleanDefault( PContainsObjects, MustContainObjects, false );
+	        aml.SetBooleanDefault( PContainsObjects, MustContainObjects, DContainsObjects );
 
 			if ( MustContainObjects )
 			{
